@@ -16,13 +16,13 @@ namespace Evvitor.PCCarer.Client.Framework.Tests
 		{
 			List<string> events = new List<string>();
 			ProcessExecuter executer = new ProcessExecuter( "sleep", "1" );
-			executer.ProcessStarted += delegate( object sender, ProcessEventArgs e ) { events.Add( "started" ); };
-			executer.ProcessExited += delegate( object sender, ProcessEventArgs e ) { events.Add( "exited" ); };
+			executer.ProcessStarted += delegate( object sender, ProcessEventArgs e ) { events.Add( "started " + e.Name ); };
+			executer.ProcessExited += delegate( object sender, ProcessEventArgs e ) { events.Add( "exited " + e.Name ); };
 
 			Assert.True( executer.Run() );
 
 			Assert.True( executer.HasExited );
-			Assert.Equal( new[] { "started", "exited" }, events );
+			Assert.Equal( new[] { "started sleep", "exited sleep" }, events );
 		}
 
 		[Fact]
@@ -86,6 +86,7 @@ namespace Evvitor.PCCarer.Client.Framework.Tests
 			IList<ProcessLogInfo> logs = ProcessLogInfo.GetLogList();
 
 			ProcessLogInfo log = Assert.Single( logs );
+			Assert.Equal( "sleep", log.ProcessName );
 			Assert.Equal( "/bin/sleep", log.AppFile );
 			Assert.Equal( "1", log.AppArg );
 			ProcessLogInfo.ClearLogs();

@@ -83,6 +83,7 @@ namespace Evvitor.PCCarer.Client.Framework
 		{
 			this.filename = filename;
 			this.argument = argument;
+			this.name = System.IO.Path.GetFileNameWithoutExtension( filename );
 		}
 
 		/// <summary>
