@@ -249,7 +249,7 @@ namespace Evvitor.PCCarer.Client.Framework
 			{
 				Directory.CreateDirectory( appDir );
 			}
-			string filename = appDir + "\\pccarer_setting.xml";
+			string filename = appDir + "pccarer_setting.xml";
 			try
 			{
 				using ( FileStream fs = new FileStream( filename, FileMode.Create ) )
