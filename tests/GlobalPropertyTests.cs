@@ -9,49 +9,58 @@ namespace Evvitor.PCCarer.Client.Framework.Tests
 		[Fact]
 		public void SavedSettingsAreLoadedAgainInAFreshStart()
 		{
-			// Mono takes the local application data from XDG_DATA_HOME: each AppDomain below starts in a new one
+			// Mono takes the local application data from XDG_DATA_HOME; the settings folder, whose name holds
+			// backslashes there, is made beside it, so both go into one new folder
 			string oldDataHome = Environment.GetEnvironmentVariable( "XDG_DATA_HOME" );
-			string dataHome = Path.Combine( Path.GetTempPath(), "FwBaseTests." + Guid.NewGuid() );
-			Directory.CreateDirectory( dataHome );
-			Environment.SetEnvironmentVariable( "XDG_DATA_HOME", dataHome );
+			string folder = Path.Combine( Path.GetTempPath(), "FwBaseTests." + Guid.NewGuid() );
+			Directory.CreateDirectory( folder );
+			Environment.SetEnvironmentVariable( "XDG_DATA_HOME", Path.Combine( folder, "data" ) );
 			try
 			{
-				AppDomain first = runInNewDomain( saveSettings );
-				AppDomain second = runInNewDomain( readSettings );
+				object[] saved = runInNewDomain( saveSettings );
+				object[] loaded = runInNewDomain( readSettings );
 
-				Assert.Equal( true, first.GetData( "dbCreated" ) );
-				Assert.Equal( 1, first.GetData( "logCount" ) );
-				Assert.Equal( 77, second.GetData( "examTime" ) );
-				Assert.Equal( "PSN1", second.GetData( "localPsn" ) );
+				Assert.Equal( new object[] { true, 1 }, saved );
+				Assert.Equal( new object[] { 77, "PSN1" }, loaded );
 			}
 			finally
 			{
 				Environment.SetEnvironmentVariable( "XDG_DATA_HOME", oldDataHome );
-				Directory.Delete( dataHome, true );
+				Directory.Delete( folder, true );
 			}
 		}
 
-		private static AppDomain runInNewDomain( CrossAppDomainDelegate callback )
+		/// <summary>
+		/// Run the callback in a new AppDomain, where GlobalProperty starts afresh, and return what it stored as "result"
+		/// </summary>
+		private static object[] runInNewDomain( CrossAppDomainDelegate callback )
 		{
 			AppDomain domain = AppDomain.CreateDomain( "FwBaseTests", null, AppDomain.CurrentDomain.SetupInformation );
-			domain.DoCallBack( callback );
-			return domain;
+			try
+			{
+				domain.DoCallBack( callback );
+				return (object[])domain.GetData( "result" );
+			}
+			finally
+			{
+				AppDomain.Unload( domain );
+			}
 		}
 
 		private static void saveSettings()
 		{
 			GlobalProperty settings = GlobalProperty.Instance;
-			AppDomain.CurrentDomain.SetData( "dbCreated", File.Exists( settings.DbFile ) );
+			bool dbCreated = File.Exists( settings.DbFile );
 			ProcessLogInfo.Add( new ProcessLogInfo( "notes", "notes.exe", "-run", DateTime.Now, DateTime.Now ) );
-			AppDomain.CurrentDomain.SetData( "logCount", ProcessLogInfo.GetLogList().Count );
+			AppDomain.CurrentDomain.SetData( "result", new object[] { dbCreated, ProcessLogInfo.GetLogList().Count } );
 			settings.ExamTime = 77;
 			settings.Save( "PSN1" );
 		}
 
 		private static void readSettings()
 		{
-			AppDomain.CurrentDomain.SetData( "examTime", GlobalProperty.Instance.ExamTime );
-			AppDomain.CurrentDomain.SetData( "localPsn", GlobalProperty.Instance.LocalPsn );
+			GlobalProperty settings = GlobalProperty.Instance;
+			AppDomain.CurrentDomain.SetData( "result", new object[] { settings.ExamTime, settings.LocalPsn } );
 		}
 	}
 }
