@@ -61,6 +61,22 @@ namespace Evvitor.PCCarer.Client.Framework.Tests
 		}
 
 		[Fact]
+		public void PoolKeepsItsListWhileStartedProgramsExit()
+		{
+			ProcessPool pool = ProcessPool.Instance;
+			int count = pool.ProcessCount;
+			string dir = "/bin";
+			for ( int i = 0; i < 400; i++ )
+			{
+				dir += "/.";
+				ProcessExecuter executer = pool.StartProcess( dir + "/sleep", "0.2" );
+				Assert.Single( pool.GetAllRunningProcess(), executer );
+			}
+
+			Assert.True( SpinWait.SpinUntil( () => pool.ProcessCount == count, 10000 ) );
+		}
+
+		[Fact]
 		public void DisposeEndsTheRunningPrograms()
 		{
 			int id = ProcessPool.Instance.StartProcess( "/usr/bin/sleep", "30" ).Process.Id;

@@ -63,7 +63,10 @@ namespace Evvitor.PCCarer.Client.Framework
 		/// </summary>
 		public IList<ProcessExecuter> GetAllRunningProcess()
 		{
-			return list;
+			lock ( list )
+			{
+				return new List<ProcessExecuter>( list );
+			}
 		}
 
 		/// <summary>
@@ -117,12 +120,15 @@ namespace Evvitor.PCCarer.Client.Framework
 		{
 			bool started = false;
 
-			foreach ( ProcessExecuter cur in list )
+			lock ( list )
 			{
-				if ( filename == cur.Filename )
+				foreach ( ProcessExecuter cur in list )
 				{
-					started = true;
-					break;
+					if ( filename == cur.Filename )
+					{
+						started = true;
+						break;
+					}
 				}
 			}
 
@@ -152,14 +158,17 @@ namespace Evvitor.PCCarer.Client.Framework
 		{
 			ProcessExecuter executer = null;
 
-			if ( list.Count > 0 )
+			lock ( list )
 			{
-				foreach ( ProcessExecuter cur in list )
+				if ( list.Count > 0 )
 				{
-					if ( cur.Filename == filename )
+					foreach ( ProcessExecuter cur in list )
 					{
-						executer = cur;
-						break;
+						if ( cur.Filename == filename )
+						{
+							executer = cur;
+							break;
+						}
 					}
 				}
 			}
@@ -175,7 +184,10 @@ namespace Evvitor.PCCarer.Client.Framework
 		private void onProcessStarted( object sender, ProcessEventArgs e )
 		{
 			ProcessExecuter executer = (ProcessExecuter)sender;
-			list.Add( executer );
+			lock ( list )
+			{
+				list.Add( executer );
+			}
 
 			if ( ProcessAdded != null )
 			{
@@ -194,7 +206,10 @@ namespace Evvitor.PCCarer.Client.Framework
 		private void onProcessExited( object sender, ProcessEventArgs e )
 		{
 			ProcessExecuter executer = (ProcessExecuter)sender;
-			list.Remove( executer );
+			lock ( list )
+			{
+				list.Remove( executer );
+			}
 
 			if ( ProcessRemoved != null )
 			{
@@ -207,7 +222,7 @@ namespace Evvitor.PCCarer.Client.Framework
 
 		public void Dispose()
 		{
-			foreach ( ProcessExecuter executer in list )
+			foreach ( ProcessExecuter executer in GetAllRunningProcess() )
 			{
 				executer.Dispose();
 			}
