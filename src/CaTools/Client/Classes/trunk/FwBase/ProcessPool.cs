@@ -19,12 +19,12 @@ namespace Evvitor.PCCarer.Client.Framework
 		[DllImport( "User32.dll" )]
 		private static extern bool SetForegroundWindow( IntPtr hWnd );
 
-		[DllImportAttribute( "User32.dll" )]
+		[DllImport( "User32.dll" )]
 		private static extern bool AllowSetForegroundWindow( int processid );
 		#endregion
 
 
-		private const int WS_SHOWNORMAL = 1;
+		private const int SW_SHOWNORMAL = 1;
 
 		private static object syncObj = new object();
 		private static ProcessPool instance = new ProcessPool();
@@ -95,7 +95,7 @@ namespace Evvitor.PCCarer.Client.Framework
 				try
 				{
 					//Set Carer window to show normal mode
-					ShowWindowAsync( executer.Process.MainWindowHandle, WS_SHOWNORMAL );
+					ShowWindowAsync( executer.Process.MainWindowHandle, SW_SHOWNORMAL );
 					SetForegroundWindow( executer.Process.MainWindowHandle );
 				}
 				catch { }
