@@ -233,9 +233,7 @@ namespace Evvitor.PCCarer.Client.Framework
 		/// </summary>
 		private static GlobalProperty createInstance()
 		{
-			GlobalProperty propInstance = Get();
-
-			return propInstance;
+			return Get();
 		}
 
 		/// <summary>
